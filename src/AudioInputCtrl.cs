@@ -96,7 +96,7 @@ public class AudioInputCtrl : MonoBehaviour
     {
         // Example: an average of 0.03 at sensitivity 100 gives loudness 3, which launches a big
         // one.
-        loudness = GetMicAverage() * sensitivity;
+        loudness = loudness * lastLoudnessInfluence + GetMicAverage() * sensitivity * (1 - lastLoudnessInfluence);
         _slider.value = loudness;
         if (isLaunch)
         {

@@ -47,6 +47,14 @@ public class ProgramTests
     }
 
     [Fact]
+    public void PreviousLoudnessWeighsIn()
+    {
+        string output = Run(0.03f, 0.1, "lastLoudnessInfluence=0.5");
+        Assert.Contains("0.017 1.50", output);
+        Assert.Contains("0.033 2.25", output);
+    }
+
+    [Fact]
     public void StartShowsBottomBanner()
     {
         Assert.Contains("Banner at Bottom", Run(0, 0.1));
