@@ -18,6 +18,7 @@ public class ProgramTests
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         typeof(AudioInputCtrl).Assembly.EntryPoint.Invoke(null, new object[] { fields.Prepend(file).ToArray() });
+        File.Delete(file);
         return output.ToString();
     }
 
