@@ -71,7 +71,7 @@ public class AudioInputCtrl : MonoBehaviour
         audio1.loop = true;
 
         // Waits for the first recorded samples so playback does not start before any input exists.
-        while (!(Microphone.GetPosition(null) > 0)) { }
+        while (!(Microphone.GetPosition(null) > 0)) { yield return null; }
 
         audio1.Play();
         yield return null;
@@ -131,7 +131,7 @@ public class AudioInputCtrl : MonoBehaviour
             List<float> volumeList = new List<float>(data);
             if (volumeList.Count > 0)
             {
-                return volumeList.Average();  //マイクに入った声の平均値
+                return volumeList.Average(System.Math.Abs);  //マイクに入った声の平均値
             }
             else
             {
