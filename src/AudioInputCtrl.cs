@@ -128,10 +128,9 @@ public class AudioInputCtrl : MonoBehaviour
         {
             // Fills the array sized in Start, so changing sampleNum afterwards has no effect.
             audio1.GetOutputData(data, 0);
-            List<float> volumeList = new List<float>(data);
-            if (volumeList.Count > 0)
+            if (data.Length > 0)
             {
-                return volumeList.Average(System.Math.Abs);  //マイクに入った声の平均値
+                return data.Average(System.Math.Abs);  //マイクに入った声の平均値
             }
             else
             {
