@@ -10,7 +10,7 @@ public class AudioInputCtrl : MonoBehaviour
 {
     GameObject Sphere;
     public bool isRecording = true;
-    AudioSource audio1;
+    AudioSource audioSource;
     [Range(0.0f, 0.95f)]
     public float lastLoudnessInfluence;   // ひとつ前のvolumeの値をどれだけ重視するか
     public int sampleNum = 128;
@@ -27,7 +27,7 @@ public class AudioInputCtrl : MonoBehaviour
 
     void Start()
     {
-        audio1 = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         StartCoroutine(StartRecord());
         _slider = GameObject.Find("SlideVolume").GetComponent<Slider>();
         data = new float[sampleNum];
@@ -67,13 +67,13 @@ public class AudioInputCtrl : MonoBehaviour
     {
         isRecording = true;
         // null selects the default microphone.
-        audio1.clip = Microphone.Start(null, true, 5, 44100);   // 第3引数にAudioClipの最大時間を設定
-        audio1.loop = true;
+        audioSource.clip = Microphone.Start(null, true, 5, 44100);   // 第3引数にAudioClipの最大時間を設定
+        audioSource.loop = true;
 
         // Waits for the first recorded samples so playback does not start before any input exists.
         while (!(Microphone.GetPosition(null) > 0)) { yield return null; }
 
-        audio1.Play();
+        audioSource.Play();
         yield return null;
     }
 
@@ -127,7 +127,7 @@ public class AudioInputCtrl : MonoBehaviour
         try
         {
             // Fills the array sized in Start, so changing sampleNum afterwards has no effect.
-            audio1.GetOutputData(data, 0);
+            audioSource.GetOutputData(data, 0);
             if (data.Length > 0)
             {
                 return data.Average(System.Math.Abs);  //マイクに入った声の平均値
