@@ -10,7 +10,7 @@ public class ProgramTests
     static string Run(float level, double seconds, params string[] fields)
     {
         string file = Path.GetTempFileName();
-        File.WriteAllBytes(file, Enumerable.Repeat(level, (int)(seconds * 44100)).Select((v, i) => v - i % 2 * 2 * v).SelectMany(BitConverter.GetBytes).ToArray());
+        File.WriteAllBytes(file, Enumerable.Repeat(level, (int)(seconds * 44100)).Select((v, i) => i % 2 == 0 ? v : -v).SelectMany(BitConverter.GetBytes).ToArray());
         AudioInputCtrl.loudness = 0;
         AudioInputCtrl.isLaunch = true;
         GameObject.scene.Clear();
